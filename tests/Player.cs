@@ -19,7 +19,13 @@ public class Player : IDisposable
         File.WriteAllText(save, prefs);
         Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", save);
         Console.SetOut(output);
-        UnityPlayer.BuildScene(clearSave);
+        UnityPlayer.Start(clearSave);
+    }
+
+    // A new run of the player on the same save.
+    public void Restart()
+    {
+        UnityPlayer.Start(false);
     }
 
     public string Do(params string[] commands)

@@ -17,7 +17,8 @@ public static class UnityPlayer
 {
     public const float FrameTime = 1f / 30f;
 
-    public static void BuildScene(bool clearSave)
+    // Builds the scene and runs its first frame, in which the scene's Start runs.
+    public static void Start(bool clearSave)
     {
         SceneLoop.Clear();
         new GameObject("UI Root");
@@ -25,6 +26,7 @@ public static class UnityPlayer
         manager.AddComponent<GameManager>().clearSave = clearSave;
         manager.AddComponent<AudioManager>();
         new GameObject("AndroidInterface").AddComponent<AndroidInterface>();
+        SceneLoop.Frame(FrameTime);
     }
 
     public static void Run(string command)
@@ -94,7 +96,8 @@ public static class UnityPlayer
 
     static void Main(string[] args)
     {
-        BuildScene(args.Contains("--clearSave"));
+        Start(args.Contains("--clearSave"));
+        Console.Write(Screen());
         string line;
         while (!SceneLoop.quit && (line = Console.ReadLine()) != null)
         {
