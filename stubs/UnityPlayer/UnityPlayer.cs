@@ -62,14 +62,16 @@ public static class UnityPlayer
         Console.Write(Screen());
     }
 
-    // What the screen shows: widgets turned edge-on or scaled to nothing are not seen.
+    // What the screen shows: widgets turned edge-on, scaled to nothing or outside the 1920x1080 screen are not seen.
     public static string Screen()
     {
         var screen = new StringBuilder("-- screen --\n");
-        void Show(Transform t, string path)
+        void Show(Transform t, string path, float x = 0f, float y = 0f)
         {
             double turn = Math.Cos(t.localEulerAngles.y * Math.PI / 180) * Math.Cos(t.localEulerAngles.x * Math.PI / 180);
-            if (!t.gameObject.activeSelf || t.localScale.x == 0f || t.localScale.y == 0f || Math.Abs(turn) < 0.01)
+            x += t.localPosition.x;
+            y += t.localPosition.y;
+            if (!t.gameObject.activeSelf || t.localScale.x == 0f || t.localScale.y == 0f || Math.Abs(turn) < 0.01 || Math.Abs(x) >= 960f || Math.Abs(y) >= 540f)
             {
                 return;
             }
@@ -83,7 +85,7 @@ public static class UnityPlayer
             }
             for (int i = 0; i < t.childCount; i++)
             {
-                Show(t.GetChild(i), path + "/" + t.GetChild(i).name);
+                Show(t.GetChild(i), path + "/" + t.GetChild(i).name, x, y);
             }
         }
         var root = GameObject.Find("UI Root").transform;
