@@ -1,7 +1,7 @@
 // Stand-in for Unity's prefab instantiation: a panel file (src/Assets/Resources/<path>.json) is a list
 // of objects, one a line, each with its path below the panel, "active", "pos", "scale", "rot" and its
 // components "c" with their serialized fields; a field that holds an object or a component names the
-// object's path in the same file. Each Instantiate builds a new instance under its parent.
+// object's path in the same file. Each Instantiate builds a new instance, "<name>(Clone)", under its parent.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -21,7 +21,7 @@ namespace UnityEngine
             {
                 string path = e.GetProperty("path").GetString();
                 int cut = path.LastIndexOf('/');
-                var g = path == "" ? new GameObject(prefab.name, parent) : new GameObject(path.Substring(cut + 1), objects[cut < 0 ? "" : path.Substring(0, cut)].transform);
+                var g = path == "" ? new GameObject(prefab.name + "(Clone)", parent) : new GameObject(path.Substring(cut + 1), objects[cut < 0 ? "" : path.Substring(0, cut)].transform);
                 objects[path] = g;
                 g.SetActive(path != "" && !(e.TryGetProperty("active", out var a) && !a.GetBoolean()));
                 g.transform.localPosition = e.TryGetProperty("pos", out var p) ? (Vector3)Value(p, typeof(Vector3), null) : g.transform.localPosition;
