@@ -32,8 +32,6 @@ public class Game1Tests
         Assert.Contains("name \"大象\"", p.Do("MainGame1UIPanel ChangeAnimal 1", "wait 2"));
         printed = p.Do("MainGame1UIPanel PlayAudio", "MainGame1UIPanel PlayAudio", "wait 2");
         Assert.Equal(2, printed.Split("sound: 1_01").Length);
-        string screen = Player.Screen(p.Do("MainGame1UIPanel BackToMenu"));
-        Assert.Contains("MainMenuUIPanel/cover [cover]", screen);
-        Assert.DoesNotContain("MainGame1UIPanel", screen);
+        p.AssertBackToMenu("MainGame1UIPanel");
     }
 }

@@ -58,9 +58,8 @@ public class Game2Tests
         printed = PlayRoundsToTheEnd(p, p.Do("wait 3"), 2);
         Assert.Contains("finish/label \"[FFF800]亚洲[-]动物已经成了你的伙伴\"", printed);
         Assert.Contains("AdPopup/name \"非洲\"", printed);
-        string screen = Player.Screen(p.Do("AdPopup Close", "MainGame2UIPanel BackToMenu"));
-        Assert.Contains("MainMenuUIPanel/cover [cover]", screen);
-        Assert.DoesNotContain("MainGame2UIPanel", screen);
+        p.Do("AdPopup Close");
+        p.AssertBackToMenu("MainGame2UIPanel");
     }
 
     [Fact]

@@ -60,9 +60,8 @@ public class Game3Tests
         }
         Assert.Contains("finish/label \"你的记忆力超越了[FFF800]亚洲[-]之颠\"", printed);
         Assert.Contains("AdPopup/name \"非洲\"", printed);
-        string screen = Player.Screen(p.Do("AdPopup Close", "MainGame3UIPanel BackToMenu"));
-        Assert.Contains("MainMenuUIPanel/cover [cover]", screen);
-        Assert.DoesNotContain("MainGame3UIPanel", screen);
+        p.Do("AdPopup Close");
+        p.AssertBackToMenu("MainGame3UIPanel");
     }
 
     [Fact]

@@ -37,6 +37,14 @@ public class Player : IDisposable
         return printed;
     }
 
+    // A game's BackToMenu closes it and shows the menu's cover again.
+    public void AssertBackToMenu(string panel)
+    {
+        string screen = Screen(Do(panel + " BackToMenu"));
+        Assert.Contains("MainMenuUIPanel/cover [cover]", screen);
+        Assert.DoesNotContain(panel, screen);
+    }
+
     // The last screen that the commands printed.
     public static string Screen(string printed)
     {
