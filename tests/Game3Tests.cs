@@ -9,6 +9,11 @@ public class Game3Tests
         return GameObject.Find("MainGame3UIPanel").GetComponent<MainGame3UIManager>();
     }
 
+    static int ClosedCards(string screen)
+    {
+        return Player.Sprites(screen, "MainGame3UIPanel/grid/card").Count(s => s == "cardback");
+    }
+
     // The two cards of each animal of the round.
     static int[][] Pairs()
     {
@@ -23,7 +28,7 @@ public class Game3Tests
         string screen = Player.Screen(p.Do("MainMenuUIPanel Enter", "MainMenuUIPanel ChangeMode 2", "wait 1"));
         Assert.DoesNotContain("MainMenuUIPanel", screen);
         Assert.Contains("MainGame3UIPanel/level \"第1/6题\"", screen);
-        Assert.Equal(4, Player.Sprites(screen, "MainGame3UIPanel/grid/card").Count(s => s == "cardback"));
+        Assert.Equal(4, ClosedCards(screen));
         int[][] pairs = Pairs();
         Assert.Equal(2, pairs.Length);
         Assert.All(pairs, pair => Assert.Equal(2, pair.Length));
@@ -41,17 +46,17 @@ public class Game3Tests
         string printed = p.Do("MainGame3UIPanel ChooseAnimal " + pairs[0][0], "MainGame3UIPanel ChooseAnimal " + pairs[0][0], "MainGame3UIPanel ChooseAnimal " + pairs[1][0], "wait 2");
         Assert.Equal(3, printed.Split("sound: ui_turncard\n").Length);
         Assert.Contains("sound: ui_turncardwrong", printed);
-        Assert.Equal(4, Player.Sprites(Player.Screen(printed), "MainGame3UIPanel/grid/card").Count(s => s == "cardback"));
+        Assert.Equal(4, ClosedCards(Player.Screen(printed)));
         printed = p.Do("MainGame3UIPanel ChooseAnimal " + pairs[0][0], "MainGame3UIPanel ChooseAnimal " + pairs[0][1], "wait 2", "MainGame3UIPanel ChooseAnimal " + pairs[0][1], "wait 2");
         Assert.Equal(3, printed.Split("sound: ui_turncard\n").Length);
         Assert.DoesNotContain("ui_turncardwrong", printed);
-        Assert.Equal(2, Player.Sprites(Player.Screen(printed), "MainGame3UIPanel/grid/card").Count(s => s == "cardback"));
+        Assert.Equal(2, ClosedCards(Player.Screen(printed)));
         Assert.Contains("第1/6题", Player.Screen(printed));
         printed = p.Do("MainGame3UIPanel ChooseAnimal " + pairs[1][0], "MainGame3UIPanel ChooseAnimal " + pairs[1][1], "wait 3.5");
         for (int level = 2; level <= 6; level++)
         {
             Assert.Contains("第" + level + "/6题", Player.Screen(printed));
-            Assert.Equal(new[] { 4, 4, 6, 6, 8, 8 }[level - 1], Player.Sprites(Player.Screen(printed), "MainGame3UIPanel/grid/card").Count(s => s == "cardback"));
+            Assert.Equal(new[] { 4, 4, 6, 6, 8, 8 }[level - 1], ClosedCards(Player.Screen(printed)));
             foreach (int[] pair in Pairs())
             {
                 printed = p.Do("MainGame3UIPanel ChooseAnimal " + pair[0], "MainGame3UIPanel ChooseAnimal " + pair[1], "wait 1.5");

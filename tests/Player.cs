@@ -12,7 +12,7 @@ public class Player : IDisposable
 {
     readonly StringWriter output = new StringWriter();
     readonly TextWriter console = Console.Out;
-    public readonly string save = Path.GetTempFileName();
+    readonly string save = Path.GetTempFileName();
 
     public Player(bool clearSave = false, string prefs = "{}")
     {
