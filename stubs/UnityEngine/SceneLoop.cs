@@ -45,14 +45,18 @@ namespace UnityEngine.SceneManagement
             var posted = nextFrame.ToArray();
             nextFrame.Clear();
             Array.ForEach(posted, a => a());
+            bool Runs(MonoBehaviour b)
+            {
+                return b.enabled && b.gameObject.activeInHierarchy && !b.destroyed;
+            }
             foreach (var b in Objects().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToArray())
             {
-                if (!b.started && b.enabled && b.gameObject.activeInHierarchy && !b.destroyed)
+                if (!b.started && Runs(b))
                 {
                     b.started = true;
                     b.Call("Start");
                 }
-                if (b.enabled && b.gameObject.activeInHierarchy && !b.destroyed)
+                if (Runs(b))
                 {
                     b.Call("Update");
                 }
