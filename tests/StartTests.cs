@@ -45,12 +45,13 @@ public class StartTests
     }
 
     [Fact]
-    public void EscapeReturnAndBackspaceQuitThroughTheActivity()
+    public void EscapeAndBackspaceQuitThroughTheActivityButTheConfirmKeyDoesNot()
     {
-        foreach (string key in new[] { "Escape", "Return", "Backspace" })
+        foreach (string key in new[] { "Escape", "Backspace" })
         {
             using var p = new Player();
-            Assert.DoesNotContain("activity: Quit", p.Do("wait 1"));
+            Assert.DoesNotContain("activity: Quit", p.Do("wait 1", "key Return"));
+            Assert.False(SceneLoop.quit);
             Assert.Contains("activity: Quit", p.Do("key " + key));
             Assert.True(SceneLoop.quit);
         }
