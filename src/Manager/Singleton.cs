@@ -9,11 +9,11 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            if (Singleton<T>.instance == null)
+            if (instance == null)
             {
-                Singleton<T>.instance = (T)FindObjectOfType(typeof(T));
+                instance = (T)FindObjectOfType(typeof(T));
             }
-            return Singleton<T>.instance;
+            return instance;
         }
     }
 

@@ -46,7 +46,7 @@ public class MessageBoxPopup : UIManagerBase
         //按下按钮
         if (OnOkBtn != null)
         {
-            Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+            GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
             OnOkBtn();
         }
         Close();
@@ -57,7 +57,7 @@ public class MessageBoxPopup : UIManagerBase
         //按下按钮
         if (OnCloseBtn != null)
         {
-            Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+            GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
             OnCloseBtn();
         }
         Close();

@@ -48,7 +48,7 @@ public class MainGame2UIManager : UIManagerBase
         {
             inputBlock = true;
             isVictory = true;
-            this["finishlabel"].Set("[FFF800]" + Singleton<GameManager>.Instance.GetGameData().areaNameArray[GameManager.WorldIndex - 1] + "[-]动物已经成了你的伙伴");
+            this["finishlabel"].Set("[FFF800]" + GameManager.Instance.GetGameData().areaNameArray[GameManager.WorldIndex - 1] + "[-]动物已经成了你的伙伴");
             this["finish"].target.gameObject.SetActive(true);
             PlayAd();
             yield break;
@@ -92,7 +92,7 @@ public class MainGame2UIManager : UIManagerBase
         correctAnswerIndex = UnityEngine.Random.Range(0, animalIndexList.Count);
         animalIndexList[correctAnswerIndex] = correctAnimalIndex;
 
-        this["name"].Set(Singleton<GameManager>.Instance.GetGameData().animalNameArray[GameManager.WorldIndex - 1][correctAnimalIndex - 1]);
+        this["name"].Set(GameManager.Instance.GetGameData().animalNameArray[GameManager.WorldIndex - 1][correctAnimalIndex - 1]);
         this["questionIndex"].Set("第" + level + "/" + questionCountArray.Length + "题");
 
         levelTs.ResetToBeginning();
@@ -106,7 +106,7 @@ public class MainGame2UIManager : UIManagerBase
                 this["animal" + i].target.gameObject.SetActive(true);
                 this["icon" + i].Set(GameManager.WorldIndex + "_" + (animalIndexList[i - 1] < 10 ? "0" + animalIndexList[i - 1] : animalIndexList[i - 1].ToString()));
                 animalSprites[i - 1].MakePixelPerfect();
-                this["scale" + i].Set(Singleton<GameManager>.Instance.GetGameData().animalScaleArray[GameManager.WorldIndex - 1][animalIndexList[i - 1] - 1]);
+                this["scale" + i].Set(GameManager.Instance.GetGameData().animalScaleArray[GameManager.WorldIndex - 1][animalIndexList[i - 1] - 1]);
             }
             else
             {
@@ -129,7 +129,7 @@ public class MainGame2UIManager : UIManagerBase
         this["select"].target.gameObject.SetActive(true);
         animalIndex = 0;
 
-        this["correctAnswer"].Set("答对啦!没错我就是[FFF800]" + Singleton<GameManager>.Instance.GetGameData().animalNameArray[GameManager.WorldIndex - 1][correctAnimalIndex - 1] + "[-]");
+        this["correctAnswer"].Set("答对啦!没错我就是[FFF800]" + GameManager.Instance.GetGameData().animalNameArray[GameManager.WorldIndex - 1][correctAnimalIndex - 1] + "[-]");
 
         inputBlock = false;
     }
@@ -163,7 +163,7 @@ public class MainGame2UIManager : UIManagerBase
         lastAnimalIndex = animalIndex;
         animalIndex = direction;
         UpdateUI();
-        Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+        GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
     }
 
     public void ChooseAnimal(string dir)
@@ -181,7 +181,7 @@ public class MainGame2UIManager : UIManagerBase
             this["select"].target.gameObject.SetActive(false);
             inputBlock = true;
             StartCoroutine(InitUI(2f));
-            Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UISelectRight);
+            GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UISelectRight);
         }
         else
         {
@@ -189,7 +189,7 @@ public class MainGame2UIManager : UIManagerBase
             this["wrong" + (animalIndex + 1)].target.gameObject.SetActive(true);
             wrongTs[animalIndex].ResetToBeginning();
             wrongTs[animalIndex].PlayForward();
-            Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UISelectWrong);
+            GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UISelectWrong);
         }
     }
 
@@ -199,7 +199,7 @@ public class MainGame2UIManager : UIManagerBase
 
         Close();
 
-        Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+        GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
     }
 
     public void PlayAd()

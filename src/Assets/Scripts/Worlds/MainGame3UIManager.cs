@@ -57,7 +57,7 @@ public class MainGame3UIManager : UIManagerBase
         {
             inputBlock = true;
             isVictory = true;
-            this["finishlabel"].Set("你的记忆力超越了[FFF800]" + Singleton<GameManager>.Instance.GetGameData().areaNameArray[GameManager.WorldIndex - 1] + "[-]之颠");
+            this["finishlabel"].Set("你的记忆力超越了[FFF800]" + GameManager.Instance.GetGameData().areaNameArray[GameManager.WorldIndex - 1] + "[-]之颠");
             this["finish"].target.gameObject.SetActive(true);
             PlayAd();
             yield break;
@@ -128,8 +128,8 @@ public class MainGame3UIManager : UIManagerBase
                 cardArray[i].SetActive(true);
                 animalSprites[i].spriteName = GameManager.WorldIndex + "_" + (animalIndexList[i] < 10 ? "0" + animalIndexList[i] : animalIndexList[i].ToString());
                 animalSprites[i].MakePixelPerfect();
-                animalSprites[i].transform.localScale = Singleton<GameManager>.Instance.GetGameData().animalScaleArray[GameManager.WorldIndex - 1][animalIndexList[i] - 1];
-                animalNames[i].text = Singleton<GameManager>.Instance.GetGameData().animalNameArray[GameManager.WorldIndex - 1][animalIndexList[i] - 1];
+                animalSprites[i].transform.localScale = GameManager.Instance.GetGameData().animalScaleArray[GameManager.WorldIndex - 1][animalIndexList[i] - 1];
+                animalNames[i].text = GameManager.Instance.GetGameData().animalNameArray[GameManager.WorldIndex - 1][animalIndexList[i] - 1];
                 if (animalDic.ContainsKey(animalIndexList[i]))
                 {
                     animalColorSprites[i].color = animalDic[animalIndexList[i]];
@@ -189,14 +189,14 @@ public class MainGame3UIManager : UIManagerBase
             rowIndex = 0;
         }
         UpdateUI();
-        Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+        GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
     }
 
     private void ChangeAnimalVertical()
     {
         columnIndex = columnIndex == 0 ? 1 : 0;
         UpdateUI();
-        Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+        GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
     }
 
     public void ChooseAnimal(string dir)
@@ -241,7 +241,7 @@ public class MainGame3UIManager : UIManagerBase
             StartCoroutine(CalcResult());
         }
 
-        Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UITurnCard);
+        GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UITurnCard);
     }
 
     private System.Collections.IEnumerator CalcResult()
@@ -288,7 +288,7 @@ public class MainGame3UIManager : UIManagerBase
             yield return new WaitForSeconds(0.2f);
             inputBlock = false;
             animalCurSelectedList.Clear();
-            Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UITurnCardWrong);
+            GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UITurnCardWrong);
         }
     }
 
@@ -298,7 +298,7 @@ public class MainGame3UIManager : UIManagerBase
 
         Close();
 
-        Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+        GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
     }
 
     public void PlayAd()

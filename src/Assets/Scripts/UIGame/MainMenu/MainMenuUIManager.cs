@@ -80,7 +80,7 @@ public class MainMenuUIManager : UIManagerBase
         GameManager.WorldIndex = areaIndex + 1;
         mapTSs = mapTS.GetComponents<TweenScale>();
         UpdateMapAnimal();
-        Singleton<GameManager>.Instance.GetAudioManager().PlayBGM(Audio_Type_Enum.Audio_Type_UIBgm);
+        GameManager.Instance.GetAudioManager().PlayBGM(Audio_Type_Enum.Audio_Type_UIBgm);
     }
 
     /// <summary>
@@ -116,7 +116,7 @@ public class MainMenuUIManager : UIManagerBase
                 this["guider3"].target.gameObject.SetActive(true);
                 PlayerPrefs.SetInt("guide", 3);
             }
-            Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+            GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
         }
         else
         {
@@ -139,7 +139,7 @@ public class MainMenuUIManager : UIManagerBase
                 Destroy(AudioManager.bgm);
             }
             Close();
-            Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+            GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
         }
     }
 
@@ -159,7 +159,7 @@ public class MainMenuUIManager : UIManagerBase
         this["mode" + (modeIndex + 1)].Set(Vector3.one);
         modebtnTS[modeIndex].ResetToBeginning();
         modebtnTS[modeIndex].PlayForward();
-        Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+        GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
         Enter();
     }
 
@@ -205,7 +205,7 @@ public class MainMenuUIManager : UIManagerBase
                 mapTSs[0].ResetToBeginning();
                 mapTSs[0].PlayForward();
                 GameManager.WorldIndex = areaIndex + 1;
-                Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+                GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
             });
             return;
         }
@@ -231,7 +231,7 @@ public class MainMenuUIManager : UIManagerBase
         mapTSs[0].ResetToBeginning();
         mapTSs[0].PlayForward();
         GameManager.WorldIndex = areaIndex + 1;
-        Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
+        GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
     }
 
     public void OnMapTsOnFinished()
@@ -256,7 +256,7 @@ public class MainMenuUIManager : UIManagerBase
         map.MakePixelPerfect();
         mapShodow.spriteName = "map" + (areaIndex + 1);
         mapShodow.MakePixelPerfect();
-        this["name"].Set(Singleton<GameManager>.Instance.GetGameData().areaNameArray[areaIndex]);
+        this["name"].Set(GameManager.Instance.GetGameData().areaNameArray[areaIndex]);
         UpdateMapAnimal();
         mapTSs[1].ResetToBeginning();
         mapTSs[1].PlayForward();
@@ -285,7 +285,7 @@ public class MainMenuUIManager : UIManagerBase
         {
             animalSpriteArray[i].spriteName = GameManager.WorldIndex + "_" + ((animalIdList[i] + 1 < 10) ? ("0" + (animalIdList[i] + 1)) : (animalIdList[i] + 1).ToString());
             animalSpriteArray[i].MakePixelPerfect();
-            animalSpriteArray[i].transform.localScale = Singleton<GameManager>.Instance.GetGameData().animalScaleArray[GameManager.WorldIndex - 1][animalIdList[i]];
+            animalSpriteArray[i].transform.localScale = GameManager.Instance.GetGameData().animalScaleArray[GameManager.WorldIndex - 1][animalIdList[i]];
         }
         animalCount = 7;
         animalPosList.Clear();
@@ -303,7 +303,7 @@ public class MainMenuUIManager : UIManagerBase
 
     public void OnBook1TsFinished()
     {
-        Singleton<GameManager>.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UILogo);
+        GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UILogo);
     }
 
     public void OnBook2TsFinished()
