@@ -84,10 +84,10 @@ public class MainGame1UIManager : UIManagerBase
 
     public void ChangeAnimal(string dir)
     {
-        int index = int.Parse(dir);
-        animalIndex += index;
-        arrowTP[(index == 1) ? 0 : 1].ResetToBeginning();
-        arrowTP[(index == 1) ? 0 : 1].PlayForward();
+        int direction = int.Parse(dir);
+        animalIndex += direction;
+        arrowTP[(direction == 1) ? 0 : 1].ResetToBeginning();
+        arrowTP[(direction == 1) ? 0 : 1].PlayForward();
 
         if (animalIndex < 1)
         {
@@ -98,7 +98,7 @@ public class MainGame1UIManager : UIManagerBase
             animalIndex = 1;
         }
 
-        UpdateUIAnimation(index);
+        UpdateUIAnimation(direction);
 
         GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
     }

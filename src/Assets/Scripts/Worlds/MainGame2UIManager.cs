@@ -158,20 +158,20 @@ public class MainGame2UIManager : UIManagerBase
         animalTs[animalIndex].PlayForward();
     }
 
-    private void ChangeAnimal(int direction)
+    private void ChangeAnimal(int index)
     {
         lastAnimalIndex = animalIndex;
-        animalIndex = direction;
+        animalIndex = index;
         UpdateUI();
         GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
     }
 
-    public void ChooseAnimal(string dir)
+    public void ChooseAnimal(string index)
     {
         if (inputBlock)
             return;
 
-        var value = int.Parse(dir);
+        var value = int.Parse(index);
         ChangeAnimal(value);
         if (animalIndex == correctAnswerIndex)
         {

@@ -93,31 +93,31 @@ public class MainGame3UIManager : UIManagerBase
         {
             tempIndexList.Add(i);
         }
-        var animalIndexList1 = new System.Collections.Generic.List<int>();
+        var pairedIndexList = new System.Collections.Generic.List<int>();
         var count = questionCountArray[level - 1] / 2;
         while (count > 0)
         {
             var randomIndex = Random.Range(0, tempIndexList.Count);
             var animalIndex = tempIndexList[randomIndex];
             tempIndexList.Remove(animalIndex);
-            animalIndexList1.Add(animalIndex);
-            animalIndexList1.Add(animalIndex);
+            pairedIndexList.Add(animalIndex);
+            pairedIndexList.Add(animalIndex);
             count--;
         }
 
-        var animalIndexList2 = new System.Collections.Generic.List<int>();
+        var shuffledIndexList = new System.Collections.Generic.List<int>();
         count = questionCountArray[level - 1];
         while (count > 0)
         {
-            var randomIndex = Random.Range(0, animalIndexList1.Count);
-            var animalIndex = animalIndexList1[randomIndex];
-            animalIndexList1.Remove(animalIndex);
-            animalIndexList2.Add(animalIndex);
+            var randomIndex = Random.Range(0, pairedIndexList.Count);
+            var animalIndex = pairedIndexList[randomIndex];
+            pairedIndexList.Remove(animalIndex);
+            shuffledIndexList.Add(animalIndex);
             count--;
             animalSelectedList.Add(false);
         }
 
-        animalIndexList.AddRange(animalIndexList2.ToArray());
+        animalIndexList.AddRange(shuffledIndexList.ToArray());
 
         var colorIndex = 0;
         // 选取动物颜色
@@ -199,9 +199,9 @@ public class MainGame3UIManager : UIManagerBase
         GameManager.Instance.GetAudioManager().PlayAudio(Audio_Type_Enum.Audio_Type_UIClick);
     }
 
-    public void ChooseAnimal(string dir)
+    public void ChooseAnimal(string index)
     {
-        var value = int.Parse(dir);
+        var value = int.Parse(index);
         rowIndex = value / 2 % 4;
         columnIndex = value % 2;
 

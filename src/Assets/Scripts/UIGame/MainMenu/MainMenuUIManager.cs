@@ -146,15 +146,14 @@ public class MainMenuUIManager : UIManagerBase
     /// <summary>
     /// 改变游戏模式
     /// </summary>
-    public void ChangeMode(string dir)
+    public void ChangeMode(string mode)
     {
         if (menuIndex != 1)
         {
             return;
         }
-        int _direction = int.Parse(dir);
         int _index = modeIndex;
-        modeIndex = _direction;
+        modeIndex = int.Parse(mode);
         this["mode" + (_index + 1)].Set(Vector3.one * 0.85f);
         this["mode" + (modeIndex + 1)].Set(Vector3.one);
         modebtnTS[modeIndex].ResetToBeginning();
