@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class PathTools
 {
-    public static string MainMneuUIPrefabPath = "UIPrefabs/Menu/";
+    public static string MainMenuUIPrefabPath = "UIPrefabs/Menu/";
 
     public static string GamePrefabPath = "GamePrefabs/";
 
@@ -16,22 +16,22 @@ public class PathTools
         switch (uiType)
         {
             case UI_Prefab_Type_Enum.UI_Prefab_Type_MainMenuUI:
-                path = MainMneuUIPrefabPath + "MainMenuUIPanel";
+                path = MainMenuUIPrefabPath + "MainMenuUIPanel";
                 break;
             case UI_Prefab_Type_Enum.UI_Prefab_Type_MainGame1UI:
-                path = MainMneuUIPrefabPath + "MainGame1UIPanel";
+                path = MainMenuUIPrefabPath + "MainGame1UIPanel";
                 break;
             case UI_Prefab_Type_Enum.UI_Prefab_Type_MainGame2UI:
-                path = MainMneuUIPrefabPath + "MainGame2UIPanel";
+                path = MainMenuUIPrefabPath + "MainGame2UIPanel";
                 break;
             case UI_Prefab_Type_Enum.UI_Prefab_Type_MainGame3UI:
-                path = MainMneuUIPrefabPath + "MainGame3UIPanel";
+                path = MainMenuUIPrefabPath + "MainGame3UIPanel";
                 break;
             case UI_Prefab_Type_Enum.UI_Prefab_Type_MainGameResultUI:
-                path = MainMneuUIPrefabPath + "MainGameResultUIPanel";
+                path = MainMenuUIPrefabPath + "MainGameResultUIPanel";
                 break;
             case UI_Prefab_Type_Enum.UI_Prefab_Type_AdPopup:
-                path = MainMneuUIPrefabPath + "AdPopup";
+                path = MainMenuUIPrefabPath + "AdPopup";
                 break;
             default:
                 MyDebug.Log(uiType.ToString() + " Path is Null!");

@@ -9,15 +9,15 @@ public class AutoActive : MonoBehaviour
 
     void OnEnable()
     {
-        StartCoroutine(Hide());
+        StartCoroutine(Show());
     }
 
     void OnDisable()
     {
-        StopCoroutine(Hide());
+        StopCoroutine(Show());
     }
 
-    IEnumerator Hide()
+    IEnumerator Show()
     {
         yield return new WaitForSeconds(delay);
         hide.SetActive(true);

@@ -9,15 +9,15 @@ public class AutoDeactive : MonoBehaviour
 
     void OnEnable()
     {
-        StartCoroutine(Show());
+        StartCoroutine(Hide());
     }
 
     void OnDisable()
     {
-        StopCoroutine(Show());
+        StopCoroutine(Hide());
     }
 
-    IEnumerator Show()
+    IEnumerator Hide()
     {
         yield return new WaitForSeconds(delay);
         show.SetActive(false);
