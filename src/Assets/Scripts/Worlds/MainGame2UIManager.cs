@@ -171,8 +171,7 @@ public class MainGame2UIManager : UIManagerBase
         if (inputBlock)
             return;
 
-        var value = int.Parse(index);
-        ChangeAnimal(value);
+        ChangeAnimal(int.Parse(index));
         if (animalIndex == correctAnswerIndex)
         {
             //正确

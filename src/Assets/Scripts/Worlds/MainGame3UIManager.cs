@@ -117,7 +117,7 @@ public class MainGame3UIManager : UIManagerBase
             animalSelectedList.Add(false);
         }
 
-        animalIndexList.AddRange(shuffledIndexList.ToArray());
+        animalIndexList.AddRange(shuffledIndexList);
 
         var colorIndex = 0;
         // 选取动物颜色
